@@ -1,0 +1,8 @@
+/// <summary>
+/// Character gender for appearance choices.
+/// </summary>
+public enum Gender
+{
+    Male,
+    Female
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Shows the loading screen, then loads build index 3.
+/// </summary>
+public class JoinMetaLand : MonoBehaviour
+{
+    [SerializeField] GameObject loadingScreen;
+    public void OnClick()
+    {
+        loadingScreen.SetActive(true);
+        // The short delay lets the loading screen render before the blocking load.
+        Delayer.Delay(0.1f, GoToScene);
+    }
+
+    void GoToScene()
+    {
+        SceneManager.LoadScene(3);
+    }
+}

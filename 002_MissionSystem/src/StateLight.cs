@@ -1,0 +1,35 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Sets a random emission color on the material at random intervals.
+/// </summary>
+public class StateLight : MonoBehaviour
+{
+    [SerializeField]
+    private MeshRenderer meshRenderer;
+
+    Material materials;
+    private void Awake()
+    {
+        // Accessing .material creates a per-renderer instance, so other users of the material stay
+        // unaffected.
+        materials = meshRenderer.material;
+    }
+
+    IEnumerator Start()
+    {
+        while(true)
+        {
+            // Multiplied by 2 to push the emission into HDR brightness.
+            materials.SetColor("_EmissionColor", GetRandomColor() * 2);
+            yield return new WaitForSeconds(Random.Range(.4f, 1.2f));
+        }
+    }
+
+    Color GetRandomColor()
+    {
+        return new Color(UnityEngine.Random.value, UnityEngine.Random.value, UnityEngine.Random.value);
+    }
+}
