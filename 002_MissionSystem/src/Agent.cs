@@ -32,6 +32,7 @@ public partial class Agent : NetworkBehaviour, IInteractable
 
     private AgentData agentData;
     private AgentStat currentStat;
+    private Vector3 posCache;
 
     public string NickName => agentData.name;
     public Animator mAnimator { get; private set; }

@@ -31,6 +31,6 @@ public class AgentData {
         int gender = int.Parse(div[1]);
         SaveCustomizationModel appearance = SaveCustomizationModel.Deserialize(div[2]);
         
-        return new AgentData(name, appearance);
+        return new AgentData(name, appearance) { gender = (Gender)gender };
     }
 }

@@ -11,15 +11,15 @@ public struct AgentDataStruct : INetworkStruct
     [Networked]
     public NetworkString<_32> name
     {
-        get => default;
-        set { }
+        get;
+        set;
     }
     
     [Networked]
     public CustomizationModelStruct appearance
     {
-        get => default;
-        set { }
+        get;
+        set;
     }
     
     public AgentDataStruct(AgentData data)
@@ -67,92 +67,92 @@ public struct AgentDataStruct : INetworkStruct
         [Networked]
         public SaveItemInfoStruct torsoSelected
         {
-            get => default;
-            set { }
+            get;
+            set;
         }
 
         [Networked]
         public SaveItemInfoStruct legsSelected
         {
-            get => default;
-            set { }
+            get;
+            set;
         }
 
         [Networked]
         public SaveItemInfoStruct feetSelected
         {
-            get => default;
-            set { }
+            get;
+            set;
         }
 
         [Networked]
         public SaveItemInfoStruct handsSelected
         {
-            get => default;
-            set { }
+            get;
+            set;
         }
 
         [Networked]
         public SaveItemInfoStruct fullTorsoSelected
         {
-            get => default;
-            set { }
+            get;
+            set;
         }
 
         [Networked]
         public SaveItemInfoStruct torsoPropSelected
         {
-            get => default;
-            set { }
+            get;
+            set;
         }
 
         [Networked]
         public SaveItemInfoStruct hairSelected
         {
-            get => default;
-            set { }
+            get;
+            set;
         }
 
         [Networked]
         public SaveItemInfoStruct capSelected
         {
-            get => default;
-            set { }
+            get;
+            set;
         }
 
         [Networked]
         public SaveItemInfoStruct glassesSelected
         {
-            get => default;
-            set { }
+            get;
+            set;
         }
 
         [Networked]
         public SaveItemInfoStruct eyesSelected
         {
-            get => default;
-            set { }
+            get;
+            set;
         }
 
         [Networked]
         public SaveItemInfoStruct skinBaseSelected
         {
-            get => default;
-            set { }
+            get;
+            set;
         }
 
         [Networked]
         public SaveItemInfoStruct skinDetailSelected
         {
-            get => default;
-            set { }
+            get;
+            set;
         }
 
         [Networked]
         public SaveItemInfoStruct eyebrowsSelected
         {
-            get => default;
-            set { }
+            get;
+            set;
         }
 
         /// <summary>
@@ -231,29 +231,29 @@ public struct AgentDataStruct : INetworkStruct
             [Networked]
             public NetworkString<_32> itemKey
             {
-                get => default;
-                set { }
+                get;
+                set;
             }
 
             [Networked]
             public int colorIndexSelected
             {
-                get => default;
-                set { }
+                get;
+                set;
             }
 
             [Networked]
             public UnityEngine.Color colorSelected
             {
-                get => default;
-                set { }
+                get;
+                set;
             }
 
             [Networked]
             public float sliderValueSelected
             {
-                get => default;
-                set { }
+                get;
+                set;
             }
 
             public SaveItemInfoStruct(SaveItemInfo data)

@@ -62,7 +62,7 @@ public class AgentSpawner : MonoSingleton<AgentSpawner>, INetworkRunnerCallbacks
             GameMode = GameMode.Shared,
             SessionName = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name,
 
-            SceneManager = Runner.gameObject.GetComponent<NetworkSceneManagerDefault>()
+            SceneManager = Runner.gameObject.GetComponent<NetworkSceneManagerMetaverse>()
         });
         Debug.Log("Game started");
     }

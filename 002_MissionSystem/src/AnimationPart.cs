@@ -7,6 +7,7 @@ public partial class AnimationPart : MonoBehaviour,IPointerEnterHandler, IPointe
 {
     private AnimationPanel animationPanel;
     private Button button;
+    private Vector3 cacheScale;
 
     [SerializeField] private Image image;
     [SerializeField,Header("Data")] private AnimationPanelSCO animationData;

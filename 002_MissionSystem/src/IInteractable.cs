@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// Something an agent can use, with a display name for the action.
 /// </summary>
@@ -7,4 +9,6 @@ public interface IInteractable
     string GetInteractionName();
 
     bool CanInteract();
+    Vector3 GetPanelAnchorPos();
+    Vector3 GetPos();
 }

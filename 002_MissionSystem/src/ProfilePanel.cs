@@ -34,7 +34,7 @@ public class ProfilePanel : MonoBehaviour
         {
             cachedAppearance = SaveManager.MyAgentData.appearance;
         }
-        SaveManager.MyAgentData = new AgentData(name, cachedAppearance);
+        SaveManager.MyAgentData = new AgentData(name, cachedAppearance) { gender = isMale ? Gender.Male : Gender.Female };
 
         isGenerateButtonClick = true;
     }

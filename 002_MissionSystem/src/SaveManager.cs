@@ -59,7 +59,7 @@ public class SaveManager : MonoSingleton<SaveManager>
     public static bool IsUserDataExist()
     {
         PlayFabClientAPI.GetUserData(new GetUserDataRequest()
-        { PlayFabId = PlayFabHandler.TitleID, Keys = null },
+        { Keys = null },
         (result) => { isDataExist = result.Data != null && result.Data.ContainsKey("AgentData"); },
         (error) => { Debug.Log(error.GenerateErrorReport()); }); //we check the key "AgentData" exist or not
         return isDataExist;

@@ -8,7 +8,7 @@ public class SceneChanger : MonoSingleton<SceneChanger>
     [SerializeField] private GameObject panelObject;
 
     private NetworkRunner networkRunner;
-    private NetworkSceneManagerDefault networkSceneManager;
+    private NetworkSceneManagerMetaverse networkSceneManager;
 
     [SerializeField] private Button closeButton;
 
@@ -25,7 +25,7 @@ public class SceneChanger : MonoSingleton<SceneChanger>
     private void Start()
     {
         networkRunner = FindObjectOfType<NetworkRunner>();
-        networkSceneManager = networkRunner.gameObject.GetComponent<NetworkSceneManagerDefault>();
+        networkSceneManager = networkRunner.gameObject.GetComponent<NetworkSceneManagerMetaverse>();
     }
 
     public void ActiveState(bool state)

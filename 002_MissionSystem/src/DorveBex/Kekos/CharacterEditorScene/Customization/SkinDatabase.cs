@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace DorveBex.Kekos.CharacterEditorScene.Customization
+{
+    public class SkinDatabase : ScriptableObject
+    {
+    }
+}
