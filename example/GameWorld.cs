@@ -311,7 +311,7 @@ public static class GameWorld
     /// <summary>
     /// A GameObject under the parent; children are parented before their components are added, as assets need.
     /// </summary>
-    private static GameObject Go(string name, Transform parent = null, bool active = true)
+    public static GameObject Go(string name, Transform parent = null, bool active = true)
     {
         var go = new GameObject(name);
         if (parent != null)
@@ -323,7 +323,7 @@ public static class GameWorld
     /// <summary>
     /// Adds a component and sets its serialized fields by name, as the scene file would.
     /// </summary>
-    private static T Add<T>(GameObject go, params object[] fields) where T : Component
+    public static T Add<T>(GameObject go, params object[] fields) where T : Component
     {
         var component = go.AddComponent<T>();
         for (var i = 0; i < fields.Length; i += 2)
@@ -331,11 +331,11 @@ public static class GameWorld
         return component;
     }
 
-    private static TextMeshProUGUI Text(string name, Transform parent) => Add<TextMeshProUGUI>(Go(name, parent));
+    public static TextMeshProUGUI Text(string name, Transform parent) => Add<TextMeshProUGUI>(Go(name, parent));
 
-    private static TMP_InputField Field(string name, Transform parent) => Add<TMP_InputField>(Go(name, parent));
+    public static TMP_InputField Field(string name, Transform parent) => Add<TMP_InputField>(Go(name, parent));
 
-    private static Button Button(string name, Transform parent, UnityAction onClick = null)
+    public static Button Button(string name, Transform parent, UnityAction onClick = null)
     {
         var button = Add<Button>(Go(name, parent));
         if (onClick != null)
@@ -346,7 +346,7 @@ public static class GameWorld
     /// <summary>
     /// A blank placeholder asset: no art is shipped.
     /// </summary>
-    private static T Blank<T>(string name, params object[] fields) where T : UnityEngine.Object
+    public static T Blank<T>(string name, params object[] fields) where T : UnityEngine.Object
     {
         var asset = (T)Activator.CreateInstance(typeof(T), true);
         asset.name = name;
