@@ -25,7 +25,7 @@ public struct AgentDataStruct : INetworkStruct
     public AgentDataStruct(AgentData data)
     {
         name = (NetworkString<_32>)data.name;
-        appearance = new CustomizationModelStruct(data.appearance);
+        appearance = new CustomizationModelStruct(data.appearance ?? new SaveCustomizationModel());
     }
     
     /// <summary>

@@ -64,7 +64,6 @@ public class InteractPanel : MonoBehaviour
         else
         {
             interactText.text = "\"E\" to " + interactable.GetInteractionName();
-            canvasGroup.alpha = 1;
         }
 
         currIntr = interactable;
