@@ -3,8 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
-using System.Text;
 using System.Text.Json;
 using PlayFab.ClientModels;
 using UnityEngine;
@@ -37,7 +35,7 @@ namespace PlayFab
             public string PlayFabId { get; set; }
             public string Email { get; set; }
             public string Username { get; set; }
-            public string PasswordHash { get; set; }
+            public string Password { get; set; }
             public string CustomId { get; set; }
             public string DisplayName { get; set; }
             public string ContactEmail { get; set; }
@@ -93,7 +91,7 @@ namespace PlayFab
                 var account = NewAccount(accounts);
                 account.Email = request.Email;
                 account.Username = request.Username;
-                account.PasswordHash = Hash(request.Password);
+                account.Password = request.Password;
                 _playerId = account.PlayFabId;
                 return new RegisterPlayFabUserResult();
             }, resultCallback, errorCallback);
@@ -113,7 +111,7 @@ namespace PlayFab
             Call(nameof(LoginWithEmailAddress), false, accounts =>
             {
                 var account = accounts.FirstOrDefault(a => SameEmail(a.Email, request.Email));
-                if (account == null || account.PasswordHash != Hash(request.Password))
+                if (account == null || account.Password != request.Password)
                     throw new Refusal("Invalid email address or password");
                 _playerId = account.PlayFabId;
                 return new LoginResult();
@@ -254,7 +252,5 @@ namespace PlayFab
         }
 
         private static bool SameEmail(string a, string b) => a != null && string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
-
-        private static string Hash(string password) => Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(password ?? "")));
     }
 }

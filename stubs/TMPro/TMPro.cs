@@ -1,4 +1,4 @@
-// Stand-in for TextMeshPro's text and input field components: they keep their text; the input field keeps its focus and shows its text in its label.
+// Stand-in for TextMeshPro's text and input field components: they keep their text; the input field shows its text in its label.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -33,9 +33,6 @@ namespace TMPro
         /// </summary>
         public ContentType contentType { get; set; }
 
-        [field: System.NonSerialized]
-        public bool isFocused { get; private set; }
-
         public string text
         {
             get => _text;
@@ -46,16 +43,18 @@ namespace TMPro
             }
         }
 
-        public void ActivateInputField() => isFocused = isActiveAndEnabled && interactable;
+        public void ActivateInputField()
+        {
+        }
 
-        public void DeactivateInputField() => isFocused = false;
+        public void DeactivateInputField()
+        {
+        }
 
         public void ForceLabelUpdate()
         {
             if (textComponent != null)
                 textComponent.text = contentType == ContentType.Password ? new string('*', _text.Length) : _text;
         }
-
-        private void OnDisable() => isFocused = false;
     }
 }

@@ -54,14 +54,6 @@ namespace UnityEngine
             Save();
         }
 
-        public static bool HasKey(string key) => Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key);
-
-        public static void DeleteAll()
-        {
-            store = new Store();
-            Save();
-        }
-
         public static void Save() => File.WriteAllText(FilePath, JsonSerializer.Serialize(Data));
     }
 }

@@ -77,7 +77,6 @@ namespace UnityEngine.EventSystems
 
     public abstract class UIBehaviour : MonoBehaviour
     {
-        public virtual bool IsActive() => isActiveAndEnabled;
     }
 }
 
@@ -88,7 +87,7 @@ namespace UnityEngine.UI
         public bool interactable { get; set; } = true;
     }
 
-    public class Button : Selectable, IPointerClickHandler
+    public class Button : Selectable
     {
         [Serializable]
         public class ButtonClickedEvent : UnityEvent
@@ -96,15 +95,6 @@ namespace UnityEngine.UI
         }
 
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
-
-        /// <summary>
-        /// A click: onClick runs only while the button is active and interactable.
-        /// </summary>
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (IsActive() && interactable)
-                onClick.Invoke();
-        }
     }
 
     public class Toggle : Selectable
