@@ -140,8 +140,12 @@ public class AccountTests : GameTest
         Run("click Button_Guest", "wait 0.1");
         Assert.Equal(0, Get<CanvasGroup>("PlayFabWindow").alpha);
         Assert.True(Find("Mirror").activeSelf);
+        WalletManager.SetWalletId("0xguest");
+        UnityHost.Step(2);
+        PlayerPrefs.SetString("WalletId", "");
         BackToMainMenu();
         Run("click Button_Guest", "wait 0.1");
+        Assert.Equal("0xguest", WalletManager.WalletID);
         Assert.Equal(1, Accounts().GetArrayLength());
         Assert.Equal(SystemInfo.deviceUniqueIdentifier, Accounts()[0].GetProperty("CustomId").GetString());
     }

@@ -143,6 +143,7 @@ public class PlayFabHandler : MonoSingleton<PlayFabHandler>
     void OnGuestLoginSuccess(LoginResult obj)
     {
         StatusText.Instance.StatusTextSet("ErrorData: " + obj, StatusType.Success);
+        WalletManager.UpdateWalletId();
         OnGetPlayerStatistics();
 
         StartCharacterCreation();

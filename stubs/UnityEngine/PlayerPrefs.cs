@@ -54,6 +54,12 @@ namespace UnityEngine
             Save();
         }
 
+        public static void DeleteAll()
+        {
+            store = new Store();
+            Save();
+        }
+
         public static void Save() => File.WriteAllText(FilePath, JsonSerializer.Serialize(Data));
     }
 }
