@@ -42,11 +42,7 @@ namespace DG.Tweening
 
         static DOTween()
         {
-            UnityHost.WorldReset += () =>
-            {
-                tweens.Clear();
-                runner = null;
-            };
+            UnityHost.WorldReset += () => tweens.Clear();
         }
 
         public static Tween To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration) =>

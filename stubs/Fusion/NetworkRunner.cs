@@ -28,7 +28,6 @@ namespace Fusion
 
         private readonly List<NetworkObject> _objects = new List<NetworkObject>();
         private readonly List<Watch> _watches = new List<Watch>();
-        private readonly Dictionary<PlayerRef, NetworkObject> _playerObjects = new Dictionary<PlayerRef, NetworkObject>();
         private TaskCompletionSource _starting;
         private TaskCompletionSource _shutdown;
         private bool _started;
@@ -79,9 +78,11 @@ namespace Fusion
             return obj;
         }
 
+        /// <summary>
+        /// Nothing here asks for a player's object back, so it is not kept.
+        /// </summary>
         public void SetPlayerObject(PlayerRef player, NetworkObject obj)
         {
-            _playerObjects[player] = obj;
         }
 
         /// <summary>

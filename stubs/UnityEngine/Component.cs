@@ -7,6 +7,7 @@ namespace UnityEngine
 {
     public class Component : Object
     {
+        [field: System.NonSerialized]
         public GameObject gameObject { get; internal set; }
 
         public Transform transform => gameObject.transform;
@@ -72,7 +73,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        internal bool awoken, started, onEnabled;
+        [System.NonSerialized] internal bool awoken, started, onEnabled;
 
         public Coroutine StartCoroutine(IEnumerator routine) => World.StartCoroutine(this, routine);
 

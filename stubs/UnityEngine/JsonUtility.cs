@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
@@ -76,12 +75,6 @@ namespace UnityEngine
             }
         }
 
-        private static object Create(Type type)
-        {
-            var constructor = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-            return constructor != null ? constructor.Invoke(null) : RuntimeHelpers.GetUninitializedObject(type);
-        }
-
         private static void Write(Utf8JsonWriter writer, object value, Type type)
         {
             if (type == typeof(string))
@@ -103,7 +96,7 @@ namespace UnityEngine
             }
             else
             {
-                value ??= Create(type);
+                value ??= World.New(type);
                 writer.WriteStartObject();
                 foreach (var field in Fields(type))
                 {
@@ -135,7 +128,7 @@ namespace UnityEngine
                 list.CopyTo(array, 0);
                 return array;
             }
-            var obj = Create(type);
+            var obj = World.New(type);
             foreach (var field in Fields(type))
             {
                 if (json.TryGetProperty(field.Name, out var value) && value.ValueKind != JsonValueKind.Null)

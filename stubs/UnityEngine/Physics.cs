@@ -116,15 +116,9 @@ namespace UnityEngine
 
         private static void Enter(Collider self, Collider other)
         {
-            if (self == null || other == null)
-                return;
             // Sent to disabled behaviours too, as the engine does.
-            foreach (var behaviour in self.GetComponents<MonoBehaviour>())
-            {
-                var method = World.FindMethod(behaviour.GetType(), "OnTriggerEnter");
-                if (method != null)
-                    World.Call(behaviour, method, other);
-            }
+            if (self != null && other != null)
+                World.SendMessage(self.gameObject, "OnTriggerEnter", other, false);
         }
     }
 }

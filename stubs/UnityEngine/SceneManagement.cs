@@ -65,10 +65,12 @@ namespace UnityEngine.SceneManagement
 
         private static int IndexOf(string nameOrPath)
         {
-            var index = World.scenes.FindIndex(s => s.name == nameOrPath || SceneUtility.GetScenePathByBuildIndex(World.scenes.IndexOf(s)) == nameOrPath);
-            if (index < 0)
-                throw new ArgumentException("Scene '" + nameOrPath + "' couldn't be loaded because it has not been added to the build settings");
-            return index;
+            for (var index = 0; index < World.scenes.Count; index++)
+            {
+                if (World.scenes[index].name == nameOrPath || SceneUtility.GetScenePathByBuildIndex(index) == nameOrPath)
+                    return index;
+            }
+            throw new ArgumentException("Scene '" + nameOrPath + "' couldn't be loaded because it has not been added to the build settings");
         }
     }
 }

@@ -364,10 +364,6 @@ namespace UnityEngine
         {
             foreach (var field in SerializedFields(from.GetType()))
             {
-                if (field.DeclaringType == typeof(Component) || field.DeclaringType == typeof(Transform) && field.FieldType != typeof(Vector3) && field.FieldType != typeof(Quaternion))
-                    continue;
-                if (field.DeclaringType == typeof(MonoBehaviour))
-                    continue;
                 var value = CopyValue(field.GetValue(from), map, out var copied);
                 if (copied)
                     field.SetValue(to, value);
@@ -409,8 +405,14 @@ namespace UnityEngine
             return value;
         }
 
-        private static object New(Type type) =>
-            type.IsValueType || type.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(type) : RuntimeHelpers.GetUninitializedObject(type);
+        /// <summary>
+        /// A new object as the serializer makes one: by its parameterless constructor, else uninitialized.
+        /// </summary>
+        public static object New(Type type)
+        {
+            var constructor = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+            return constructor != null ? constructor.Invoke(null) : RuntimeHelpers.GetUninitializedObject(type);
+        }
 
         /// <summary>
         /// As the engine's serializer: a serialized array, list or serializable class field is never null.

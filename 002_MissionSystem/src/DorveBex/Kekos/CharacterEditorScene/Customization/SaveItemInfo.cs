@@ -15,11 +15,9 @@ namespace DorveBex.Kekos.CharacterEditorScene.Customization
         public float sliderValueSelected;
 
         public SaveItemInfo(string itemKey, Color colorSelected, int colorIndexSelected, float sliderValueSelected)
+            : this(itemKey, colorIndexSelected, sliderValueSelected)
         {
-            this.itemKey = itemKey;
             this.colorSelected = colorSelected;
-            this.colorIndexSelected = colorIndexSelected;
-            this.sliderValueSelected = sliderValueSelected;
         }
 
         public SaveItemInfo(string itemKey, int colorIndexSelected, float sliderValueSelected)
