@@ -64,6 +64,10 @@ public class AvatarTests : GameTest
     {
         Save("Annie");
         Lobby();
+        // Leaving by a load that keeps the runner running, then coming back: the runner died with its scene.
+        SceneManager.LoadScene((int)SceneIndex.System_MainMenu);
+        Lobby();
+        Assert.Same(Player.Instance.mAgent, Agent.Agents.Values.Single());
         Assert.Same(Player.Instance.mAgent, Agent.Agents[AgentSpawner.Runner.LocalPlayer]);
         Assert.Equal("Annie", Text("NameTag"));
         Camera.main.transform.rotation = Quaternion.Euler(new Vector3(20, 90, 0));

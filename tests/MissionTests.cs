@@ -95,7 +95,7 @@ public class MissionTests : GameTest
     {
         Quest(7, 3);
         Assert.Equal("3/5", Text("ProgressText"));
-        Run("wait 3.1");
+        Run("wait 2.1");
         Assert.Equal(8, PlayerPrefs.GetInt("CurrentQuestIndex"));
         Assert.Equal(5, PlayerPrefs.GetFloat("QuestProgress8"));
     }

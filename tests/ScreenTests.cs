@@ -79,6 +79,15 @@ public class ScreenTests : GameTest
         Assert.Contains("Ok", UnityHost.Log);
         UnityHost.Step();
         Assert.Equal("PriveVia Terrace", Active);
+        // In a loaded scene the changer hides the panel before the floors' turn: they wake when it opens.
+        Scene(() =>
+        {
+            var panel = Go("Panel");
+            Add<SceneChanger>(Go("Changer"), "panelObject", panel, "closeButton", Button("Close", panel.transform));
+            GameWorld.Text("Label", Add<Floor>(Button("Floor", panel.transform).gameObject, "sceneIndex", SceneIndex.System_Lobby).transform);
+        });
+        SceneChanger.Instance.ActiveState(true);
+        Assert.Equal("Lobby", Text("Label"));
     }
 
     [Theory]

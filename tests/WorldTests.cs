@@ -233,7 +233,9 @@ public class WorldTests : GameTest
         var y = car.position.y;
         UnityHost.Wait(0.25f);
         Assert.NotEqual(y, car.position.y);
-        Run("move 60 0 -1", "key E");
+        Run("move 60 0 -1");
+        var sat = agent.transform.position;
+        Run("key E");
         Assert.Same(Find("Seat").transform, agent.transform.parent);
         Assert.True(Says("Press C to start tour"));
         Assert.True(Cam(CameraMode.WideView) && !Cam(CameraMode.FreeLook));
@@ -242,6 +244,7 @@ public class WorldTests : GameTest
         Assert.Equal("CarMusic", Music.clip.name);
         UnityHost.Wait(1f);
         Assert.True(car.position.x == 60 && car.position.z > 15);
+        Assert.InRange(Vector3.Distance(Find("Seat").transform.position, agent.transform.position), 0, 1e-3f);
         Run("key E");
         Assert.True(agent.isInStat);
         UnityHost.Wait(2.5f);
@@ -249,6 +252,8 @@ public class WorldTests : GameTest
         Run("key E");
         Assert.False(agent.isInStat);
         Assert.Null(agent.transform.parent);
+        UnityHost.Wait(0.5f);
+        Assert.InRange(Vector3.Distance(sat, agent.transform.position), 0, 1e-3f);
     }
 
     [Fact]

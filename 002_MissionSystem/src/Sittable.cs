@@ -1,3 +1,4 @@
+using DG.Tweening;
 using Fusion;
 using UnityEngine;
 
@@ -59,6 +60,9 @@ public class Sittable : NetworkBehaviour, IInteractable
         };
         agent.StatEnter(stat);
         agent.transform.SetParent(socket.transform);
+        // The glide to the seat runs in the seat's space, so it ends on a seat that already moves.
+        agent.transform.DOKill();
+        agent.transform.DOLocalMove(Vector3.zero, 0.5f);
     }
 
     private Socket FreeSocket()

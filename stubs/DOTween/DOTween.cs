@@ -71,6 +71,8 @@ namespace DG.Tweening
             return tween;
         }
 
+        internal static void Kill(Object target) => tweens.ForEach(t => t.killed |= t.target == target);
+
         internal static void Update()
         {
             foreach (var tween in tweens.ToArray())
@@ -107,6 +109,11 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
+        /// <summary>
+        /// Stops the target's tweens where they are.
+        /// </summary>
+        public static void DOKill(this Component target) => DOTween.Kill(target);
+
         public static Tween DOMove(this Transform target, Vector3 endValue, float duration) =>
             DOTween.Start(target, () => target.position, v => target.position = v, endValue, duration, Vector3.Lerp);
 

@@ -106,6 +106,14 @@ namespace Fusion
             if (_shutdown != null)
                 return _shutdown.Task;
             _shutdown = new TaskCompletionSource();
+            DespawnAll();
+            Callbacks(c => c.OnShutdown(this, ShutdownReason.Ok));
+            Destroy(gameObject);
+            return _shutdown.Task;
+        }
+
+        private void DespawnAll()
+        {
             foreach (var obj in _objects.ToArray())
             {
                 if (obj == null)
@@ -118,9 +126,6 @@ namespace Fusion
             }
             _objects.Clear();
             _watches.Clear();
-            Callbacks(c => c.OnShutdown(this, ShutdownReason.Ok));
-            Destroy(gameObject);
-            return _shutdown.Task;
         }
 
         /// <summary>
@@ -208,8 +213,13 @@ namespace Fusion
             }
         }
 
+        /// <summary>
+        /// A runner destroyed while it runs, with its scene, despawns what it spawned.
+        /// </summary>
         private void OnDestroy()
         {
+            if (_shutdown == null)
+                DespawnAll();
             _shutdown?.TrySetResult();
         }
     }

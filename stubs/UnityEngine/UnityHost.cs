@@ -12,7 +12,10 @@ namespace UnityEngine
 {
     public static class UnityHost
     {
-        public const float FrameTime = 1f / 60f;
+        /// <summary>
+        /// A power of two, so that Time.time, the sum of the frame times, stays exact.
+        /// </summary>
+        public const float FrameTime = 1f / 64f;
 
         public static readonly List<string> Log = new List<string>();
 
@@ -326,8 +329,9 @@ namespace UnityEngine
             if (parent != null)
                 copy.transform.SetParent(parent, false);
             if (Live(copy) && copy.activeInHierarchy)
-                foreach (var go in Subtree(copy).Where(g => g.activeInHierarchy).ToList())
-                    go.components.ToList().ForEach(Wake);
+                foreach (var go in Subtree(copy).ToList())
+                    if (go.activeInHierarchy)
+                        go.components.ToList().ForEach(Wake);
             return (T)map[original];
         }
 
@@ -482,7 +486,7 @@ namespace UnityEngine
                 case WaitForEndOfFrame _:
                     return endOfFrame;
                 case WaitForSeconds _:
-                    return !endOfFrame && Time.time >= coroutine.resumeAt - 1e-4f;
+                    return !endOfFrame && Time.time >= coroutine.resumeAt;
                 case CustomYieldInstruction custom:
                     return !endOfFrame && coroutine.yieldedFrame < Time.frameCount && !custom.keepWaiting;
                 case AsyncOperation operation:
@@ -518,7 +522,7 @@ namespace UnityEngine
                     invokes.Remove(invocation);
                     continue;
                 }
-                if (Time.time < invocation.at - 1e-4f)
+                if (Time.time < invocation.at)
                     continue;
                 var method = FindMethod(invocation.owner.GetType(), invocation.method);
                 if (method == null || method.GetParameters().Length != 0)
@@ -590,8 +594,9 @@ namespace UnityEngine
             {
                 building = false;
             }
-            foreach (var go in objects.Where(g => !existing.Contains(g) && g.activeInHierarchy).ToList())
-                go.components.ToList().ForEach(Wake);
+            foreach (var go in objects.Where(g => !existing.Contains(g)).ToList())
+                if (go.activeInHierarchy)
+                    go.components.ToList().ForEach(Wake);
             SceneManager.RaiseSceneLoaded(SceneManager.GetActiveScene());
             operation?.Complete();
         }
