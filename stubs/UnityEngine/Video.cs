@@ -40,7 +40,7 @@ namespace UnityEngine.Video
 
         private void Update()
         {
-            if (isPlaying && clip != null && Time.time - startedAt >= clip.length - 1e-4)
+            if (isPlaying && clip != null && Time.time - startedAt >= clip.length)
             {
                 isPlaying = false;
                 loopPointReached?.Invoke(this);
