@@ -127,8 +127,9 @@ public class AccountTests : GameTest
         UnityHost.Step();
         Assert.True(Get<Toggle>("Toggle_RememberMe").isOn);
         Assert.Equal("ann@example.com", Get<InputField>("InputF_Email_Login").text);
-        Assert.Equal("secret1", Get<TMP_InputField>("InputF_Password_Login").text);
-        Run("click Button_Login", "wait 0.1");
+        Assert.Equal("", Get<TMP_InputField>("InputF_Password_Login").text);
+        Assert.Equal("", PlayerPrefs.GetString("Password"));
+        Run("type InputF_Password_Login secret1", "click Button_Login", "wait 0.1");
         Assert.Equal("Lobby", Active());
         Assert.Equal("Annie", SaveManager.MyAgentData.name);
     }
@@ -286,7 +287,7 @@ public class AccountTests : GameTest
     }
 
     [Fact]
-    public void WrongPasswordShowsTheErrorAndForgetsUnrememberedLogin()
+    public void WrongPasswordShowsTheErrorForgetsUnrememberedLoginAndANamedAccountWithoutDataStarts()
     {
         MainMenu();
         Register("ann@example.com", "secret1", "secret1");
@@ -295,6 +296,11 @@ public class AccountTests : GameTest
         Assert.Equal("ErrorData: Invalid email address or password", Status());
         Assert.Equal(1, Get<CanvasGroup>("PlayFabWindow").alpha);
         Assert.Equal("", PlayerPrefs.GetString("Password"));
+        // A named account whose creation stopped before its data was saved starts from its name.
+        PlayFabClientAPI.UpdateUserTitleDisplayName(new UpdateUserTitleDisplayNameRequest { DisplayName = "Annie" }, null, null);
+        Run("type InputF_Password_Login secret1", "click Button_Login", "wait 0.1");
+        Assert.Equal("Lobby", Active());
+        Assert.Equal("Annie", SaveManager.MyAgentData.name);
     }
 
     [Fact]

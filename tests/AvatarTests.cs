@@ -28,16 +28,23 @@ public class AvatarTests : GameTest
         Assert.Equal("Annie", Text("NickName"));
         Assert.Equal("Lobby", Text("CurrentRoom"));
         Assert.StartsWith("SERVER: local \nFPS: ", Text("ServerInfo"));
+        Get<InfoDisplay>("InfoDisplay").enabled = false;
+        GameEvents.Fire_onPlayerConnected();
+        Get<TMPro.TMP_Text>("ServerInfo").text = "";
+        UnityHost.Step(31);
+        Assert.Equal("", Text("ServerInfo"));
     }
 
     [Fact]
-    public void RespawnWithoutSpawnPointIsLoggedAndShutdownShowsTheErrorArea()
+    public void RespawnKeepsTheLiveAvatarOrLogsNoSpawnPointAndShutdownShowsTheErrorArea()
     {
         Save("Annie");
         Lobby();
+        Add<NetworkRunnerSpawner>(Go("NetworkRunnerSpawner2"));
+        Assert.Single(Object.FindObjectsOfType<Player>());
         Object.Destroy(Find("SpawnPoint"));
         UnityHost.Step();
-        Add<NetworkRunnerSpawner>(Go("NetworkRunnerSpawner2"));
+        Add<NetworkRunnerSpawner>(Go("NetworkRunnerSpawner3"));
         Assert.True(Logged("No spawn point found"));
         Assert.Single(Object.FindObjectsOfType<NetworkRunner>());
         Assert.Single(Object.FindObjectsOfType<Player>());

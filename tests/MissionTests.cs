@@ -75,6 +75,16 @@ public class MissionTests : GameTest
     }
 
     [Fact]
+    public void GesturesPlayedBeforeARestartStillCount()
+    {
+        Quest(0);
+        GameEvents.Fire_onGestureAnimation("Wave");
+        Quest(0);
+        GameEvents.Fire_onGestureAnimation("Dance");
+        Assert.Equal("2/8", Text("QuestCount"));
+    }
+
+    [Fact]
     public void ReachCountsOnlyItsPlaceEnteredByTheLocalAvatar()
     {
         Quest(6);

@@ -103,6 +103,9 @@ public class WorldTests : GameTest
         UnityHost.Step(5);
         Assert.False(Shown("Coin1"));
         Assert.True(Shown("Coin2"));
+        Run("move 44 0 -1", "key E");
+        GameEvents.Fire_onCarUsed();
+        Assert.Equal("Buy a piece of land", Text("MissionText"));
     }
 
     [Fact]
@@ -143,7 +146,7 @@ public class WorldTests : GameTest
         Assert.Equal("Twitter", Text("Domain"));
         Assert.Equal("http://x.example", Text("Website"));
         Run("click Button_ConfirmDomain");
-        Assert.True(Logged("OpenURL: http://ape.example"));
+        Assert.True(Logged("OpenURL: http://x.example"));
         Assert.False(Shown("DomainPanel"));
     }
 

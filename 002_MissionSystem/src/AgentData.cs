@@ -23,13 +23,14 @@ public class AgentData {
 
     public static AgentData Deserialize(string data)
     {
-        // Null or empty input returns null. Otherwise at least three parts are expected.
+        // Null or empty input returns null. Otherwise at least three parts are expected; the last
+        // two are the gender and the appearance, so a name may hold the separator.
         if (string.IsNullOrEmpty(data))
             return null;
         var div = data.Split(SerializeSplit);
-        string name = div[0];
-        int gender = int.Parse(div[1]);
-        SaveCustomizationModel appearance = SaveCustomizationModel.Deserialize(div[2]);
+        string name = string.Join(SerializeSplit, div, 0, div.Length - 2);
+        int gender = int.Parse(div[div.Length - 2]);
+        SaveCustomizationModel appearance = SaveCustomizationModel.Deserialize(div[div.Length - 1]);
         
         return new AgentData(name, appearance) { gender = (Gender)gender };
     }

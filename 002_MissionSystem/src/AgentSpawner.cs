@@ -155,7 +155,8 @@ public class AgentSpawner : MonoSingleton<AgentSpawner>, INetworkRunnerCallbacks
     }
 
     /// <summary>
-    /// Can run from both OnConnectedToServer and OnSceneLoaded, and each call spawns a new avatar.
+    /// Can run from both OnConnectedToServer and OnSceneLoaded; an avatar is spawned only while
+    /// none of ours lives.
     /// </summary>
     void SpawnLocal()
     {
@@ -169,6 +170,8 @@ public class AgentSpawner : MonoSingleton<AgentSpawner>, INetworkRunnerCallbacks
             Debug.LogError("No spawn point found");
             return;
         }
+        if (localNetworkObj != null)
+            return;
 
         // The last argument is Runner.Spawn's predictedSpawn parameter.
         localNetworkObj = Runner.Spawn(_playerPrefab, spawnPoint.GetRandomPoint(), Quaternion.identity, player, null, default, true);

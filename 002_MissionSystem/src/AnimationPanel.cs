@@ -7,7 +7,7 @@ public class AnimationPanel : Panel
 
     private Player_Chat chat;
     private bool isPlayerInit;
-    private int cacheAnimationIndex;
+    private int cacheAnimationIndex = -1;
 
     public override void Awake()
     {

@@ -17,7 +17,6 @@ public partial class AnimationPart : MonoBehaviour,IPointerEnterHandler, IPointe
     {
         animationPanel = FindObjectOfType<AnimationPanel>();
         button = GetComponent<Button>();
-        button.onClick.AddListener(OnClick);
         cacheScale = transform.localScale;
 
         if (animationData == null)
@@ -25,6 +24,7 @@ public partial class AnimationPart : MonoBehaviour,IPointerEnterHandler, IPointe
             this.enabled = false;
             return;
         }
+        button.onClick.AddListener(OnClick);
 
         image.sprite = animationData.GetSprite();
     }

@@ -57,7 +57,7 @@ public class AutomaticDoor : MonoBehaviour
         {
 			get 
 			{ 
-				if (_openData == null||_closeData.position == Vector3.zero)
+				if (_openData == null||_openData.position == Vector3.zero)
                 {
 					_openData = new PosRot(doorOpenTransform);
 				}

@@ -14,38 +14,47 @@ public class CamDynamicController : MonoBehaviour
         // Camera.main must carry a FlyCamera, or switching into or out of cinematic mode throws.
         flyCamera = Camera.main.GetComponent<FlyCamera>();
 
-        GameEvents.onCameraMode += (CameraMode mode) =>
-        {
-            if (mode == CameraMode.Cinematic)
-            {
-                SetCinematicCamera(true);
-            }
-            else
-            {
-                // Leaving cinematic mode first re-enables every camera and disables the fly
-                // camera; the loop below then keeps only the chosen one.
-                if (isCinematicCamActive)
-                {
-                    SetCinematicCamera(false);
-                }
+        GameEvents.onCameraMode += OnCameraMode;
+        GameEvents.onPlayerInitialized += OnPlayerInitialized;
+    }
 
-                for (int i = 0; i < cameraModes.Length; i++)
-                {
-                    // Array order must match CameraMode values; only the camera at index (int)mode
-                    // stays enabled.
-                    cameraModes[i].enabled = i == (int)mode ? true : false;
-                }
-            }
-        };
-
-        GameEvents.onPlayerInitialized += (Player player) =>
+    void OnCameraMode(CameraMode mode)
+    {
+        if (mode == CameraMode.Cinematic)
         {
-            foreach (var cam in cameraModes)
+            SetCinematicCamera(true);
+        }
+        else
+        {
+            // Leaving cinematic mode first re-enables every camera and disables the fly
+            // camera; the loop below then keeps only the chosen one.
+            if (isCinematicCamActive)
             {
-                cam.Follow = player.playerCameraRoot;
-                cam.LookAt = player.playerParent;
+                SetCinematicCamera(false);
             }
-        };
+
+            for (int i = 0; i < cameraModes.Length; i++)
+            {
+                // Array order must match CameraMode values; only the camera at index (int)mode
+                // stays enabled.
+                cameraModes[i].enabled = i == (int)mode ? true : false;
+            }
+        }
+    }
+
+    void OnPlayerInitialized(Player player)
+    {
+        foreach (var cam in cameraModes)
+        {
+            cam.Follow = player.playerCameraRoot;
+            cam.LookAt = player.playerParent;
+        }
+    }
+
+    void OnDestroy()
+    {
+        GameEvents.onCameraMode -= OnCameraMode;
+        GameEvents.onPlayerInitialized -= OnPlayerInitialized;
     }
 
     void Update()

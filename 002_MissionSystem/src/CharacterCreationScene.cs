@@ -18,6 +18,12 @@ public class CharacterCreationScene : MonoBehaviour
         PlayFabNickName.saveNameFailEvent += SwitchSceneFail;
     }
 
+    void OnDestroy()
+    {
+        PlayFabNickName.saveNameSuccessEvent -= SwitchSceneSuccess;
+        PlayFabNickName.saveNameFailEvent -= SwitchSceneFail;
+    }
+
     void SwitchSceneFail()
     {
         MonoSingleton<StatusText>.Instance.StatusTextSet(error2, StatusType.Error);

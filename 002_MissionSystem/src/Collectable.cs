@@ -47,11 +47,18 @@ public class Collectable : Interactable
         }
         else
         {
-            GameEvents.onQuestIndexUpdated += (newIndex) =>
-            {
-                gameObject.SetActive(newIndex == COLLECT_QUEST_INDEX);
-            };
+            GameEvents.onQuestIndexUpdated += OnQuestIndexUpdated;
         }
+    }
+
+    void OnQuestIndexUpdated(int newIndex)
+    {
+        gameObject.SetActive(newIndex == COLLECT_QUEST_INDEX);
+    }
+
+    void OnDestroy()
+    {
+        GameEvents.onQuestIndexUpdated -= OnQuestIndexUpdated;
     }
 
     public override string GetInteractionName()

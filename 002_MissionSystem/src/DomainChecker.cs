@@ -27,12 +27,8 @@ public class DomainChecker : MonoSingleton<DomainChecker>
 
     public void OpenDomainChecker(string domain, string website)
     {
-        // Only the first website passed is kept for the confirm button; later calls update the
-        // text but not the URL that opens.
-        if(cacheWebsite == null)
-        {
-            cacheWebsite = website;
-        }
+        // The confirm button opens the website shown last.
+        cacheWebsite = website;
         domainPanel.SetActive(true);
         domainTxt.text = domain;
         websiteTxt.text = website;

@@ -35,14 +35,24 @@ public class InfoDisplay : MonoBehaviour
 
 	private void OnEnable()
 	{
-		GameEvents.onPlayerConnected += () =>
+		GameEvents.onPlayerConnected += OnPlayerConnected;
+	}
+
+	/// <summary>
+	/// The connected event fires more than once a session, so the earlier loop is stopped first.
+	/// </summary>
+	private void OnPlayerConnected()
+	{
+		if (lazyUpdateCoroutine != null)
 		{
-			lazyUpdateCoroutine = StartCoroutine(LazyUpdate());
-		};
+			StopCoroutine(lazyUpdateCoroutine);
+		}
+		lazyUpdateCoroutine = StartCoroutine(LazyUpdate());
 	}
 
 	private void OnDisable()
     {
+		GameEvents.onPlayerConnected -= OnPlayerConnected;
         if (lazyUpdateCoroutine != null)
         { 
 			StopCoroutine(lazyUpdateCoroutine); 

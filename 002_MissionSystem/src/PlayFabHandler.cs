@@ -175,15 +175,19 @@ public class PlayFabHandler : MonoSingleton<PlayFabHandler>
                         (a) =>
                         {
                             //Set UserSave
-                            SaveManager.MyAgentData = AgentData.Deserialize(a.Data["AgentData"].Value);
+                            // An account whose creation was cut short has a name but no saved data; it
+                            // starts from its name.
+                            SaveManager.MyAgentData = a.Data.TryGetValue("AgentData", out var agentData)
+                                ? AgentData.Deserialize(agentData.Value)
+                                : new AgentData(result.AccountInfo.TitleInfo.DisplayName);
                             StatusText.Instance.StatusTextSet("GetUserData success: ", StatusType.Success);
 
                             MonoSingleton<LoadingPanel>.Instance.OpenLoadingPanel();
 
                             Scenes.LoadScene(SceneIndex.System_Lobby);
                         },
-                        (error) => { Debug.Log(error.GenerateErrorReport()); });
+                        (error) => { StatusText.Instance.StatusTextSet("ErrorData: " + error.ErrorMessage, StatusType.Error); });
             }
-        }, (error) => { Debug.Log("error"); });
+        }, (error) => { StatusText.Instance.StatusTextSet("ErrorData: " + error.ErrorMessage, StatusType.Error); });
     }
 }

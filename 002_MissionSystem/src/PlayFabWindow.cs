@@ -48,7 +48,7 @@ public class PlayFabWindow : MonoBehaviour
 			Toggle_RememberMe.isOn = false;
 		}
 		
-		if (PlayerPrefs.GetString("Email") != "" && PlayerPrefs.GetString("Password") != "")
+		if (PlayerPrefs.GetString("Email") != "")
 		{
 			InputF_Email_Login.text = PlayerPrefs.GetString("Email");
 			InputF_Password_Login.text = PlayerPrefs.GetString("Password");
@@ -95,11 +95,11 @@ public class PlayFabWindow : MonoBehaviour
 
 	private void OnLoginClick()
 	{
-		// REMEMBER ME
+		// REMEMBER ME: only the email is kept; the password is never saved on the device.
 		if (Toggle_RememberMe.isOn)
 		{
 			PlayerPrefs.SetString("Email", InputF_Email_Login.text);
-			PlayerPrefs.SetString("Password", InputF_Password_Login.text);
+			PlayerPrefs.SetString("Password", "");
 		}
 		else
 		{

@@ -13,7 +13,17 @@ public class RequestWalletPanel : MonoBehaviour
     {
         Visible();
         // Re-checks visibility when the quest reaches 8.
-        GameEvents.onQuestIndexUpdated += (index) => { if (index == 8) Visible(); };
+        GameEvents.onQuestIndexUpdated += OnQuestIndexUpdated;
+    }
+
+    private void OnQuestIndexUpdated(int index)
+    {
+        if (index == 8) Visible();
+    }
+
+    private void OnDestroy()
+    {
+        GameEvents.onQuestIndexUpdated -= OnQuestIndexUpdated;
     }
 
     private void Visible()

@@ -8,7 +8,7 @@ public class TransitionScene : MonoBehaviour
 {
     [SerializeField] Image fillImage;
 
-    void Awake()
+    void OnEnable()
     {
         MenuEvents.onLoadingScreen += Filler;
     }
@@ -19,8 +19,7 @@ public class TransitionScene : MonoBehaviour
     }
 
     /// <summary>
-    /// Unsubscribes on disable but subscribes only in Awake, so after re-enabling it stays
-    /// unsubscribed.
+    /// Unsubscribes on disable; OnEnable subscribes again.
     /// </summary>
     void OnDisable()
     {

@@ -37,7 +37,7 @@ public class UpdateChecker : MonoBehaviour
 
     IEnumerator VersionCheckCR(Action<bool, string> onVersionCheck)
     {
-        var req = UnityWebRequest.Get("https://www.vendor.example/download/currentVersion.txt");
+        using var req = UnityWebRequest.Get("https://www.vendor.example/download/currentVersion.txt");
         yield return req.SendWebRequest();
 
         // Trimmed because files often end with a newline.

@@ -11,12 +11,13 @@ public class VideoPlayerController : MonoBehaviour
     private void Awake()
     {
         videoPlayer = GetComponent<VideoPlayer>();
-        videoPlayer.loopPointReached += EndReached;
-        // A fallback timer one second after the clip length; note that Invoke calls by name.
+        videoPlayer.loopPointReached += vp => EndReached();
+        // A fallback timer one second after the clip length; Invoke calls by name a method
+        // without parameters.
         Invoke("EndReached", (float)videoPlayer.clip.length + 1);
     }
 
-    void EndReached(VideoPlayer vp)
+    void EndReached()
     {
         Scenes.LoadScene(SceneIndex.System_MainMenu);
     }

@@ -7,8 +7,16 @@ namespace UnityEngine
 {
     public class Component : Object
     {
-        [field: System.NonSerialized]
-        public GameObject gameObject { get; internal set; }
+        [System.NonSerialized] internal GameObject host;
+
+        /// <summary>
+        /// Throws once the component is destroyed, as the engine does.
+        /// </summary>
+        public GameObject gameObject
+        {
+            get => destroyed ? throw new System.InvalidOperationException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it.") : host;
+            internal set => host = value;
+        }
 
         public Transform transform => gameObject.transform;
 

@@ -13,7 +13,7 @@ namespace UnityEngine.Networking
         public string text { get; internal set; } = "";
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         private static readonly HttpClient Client = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
 
@@ -27,6 +27,13 @@ namespace UnityEngine.Networking
         }
 
         public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri);
+
+        /// <summary>
+        /// Nothing native is held here; the shared client stays.
+        /// </summary>
+        public void Dispose()
+        {
+        }
 
         /// <summary>
         /// Starts the request; with the WEB_HOST setting (e.g. http://127.0.0.1:8000) its scheme, host and port

@@ -306,7 +306,7 @@ namespace UnityEngine
                     Message(behaviour, "OnDestroy");
                 }
                 component.destroyed = true;
-                component.gameObject.components.Remove(component);
+                component.host.components.Remove(component);
             }
             else
             {

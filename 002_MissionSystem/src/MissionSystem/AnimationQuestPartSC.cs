@@ -12,12 +12,13 @@ namespace MissionSystem
     public class AnimationQuestPartSC : QuestPartSC
     {
         /// <summary>
-        /// The set lives only in memory, so after a restart counting begins from zero even though
-        /// saved progress stays.
+        /// Saved on the device beside the progress, so a restart goes on counting from the
+        /// gestures already played.
         /// </summary>
         HashSet<string> animationIndexPlayed = new HashSet<string>();
         public override void Activate()
         {
+            animationIndexPlayed.UnionWith(PlayerPrefs.GetString("QuestAnimations" + ID).Split('|', System.StringSplitOptions.RemoveEmptyEntries));
             GameEvents.onGestureAnimation += GestureAnimation;
         }
 
@@ -29,6 +30,7 @@ namespace MissionSystem
         void GestureAnimation(string animationIndex)
         {
             animationIndexPlayed.Add(animationIndex);
+            PlayerPrefs.SetString("QuestAnimations" + ID, string.Join("|", animationIndexPlayed));
 
             //update progress
             questProgress = animationIndexPlayed.Count;
