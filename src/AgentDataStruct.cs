@@ -207,7 +207,7 @@ public struct AgentDataStruct : INetworkStruct
             
                 eyebrowsSelected = SaveItemInfoStruct.Convert(data.eyebrowsSelected),
                 
-                faceCharacteristicsSelected = UnityEngine.JsonUtility.FromJson<DummyClass>("{\"MyArray\":[{\"itemKey\":\"FACC_01_NoseShape\",\"colorIndexSelected\":0,\"colorSelected\":{\"r\":0.0,\"g\":0.0,\"b\":0.0,\"a\":1.0},\"sliderValueSelected\":0.0},{\"itemKey\":\"FACC_01_FaceShape\",\"colorIndexSelected\":0,\"colorSelected\":{\"r\":0.0,\"g\":0.0,\"b\":0.0,\"a\":1.0},\"sliderValueSelected\":0.0},{\"itemKey\":\"FACC_01_EyesIn\",\"colorIndexSelected\":0,\"colorSelected\":{\"r\":0.0,\"g\":0.0,\"b\":0.0,\"a\":1.0},\"sliderValueSelected\":0.0},{\"itemKey\":\"FACC_01_EyesSmall\",\"colorIndexSelected\":0,\"colorSelected\":{\"r\":0.0,\"g\":0.0,\"b\":0.0,\"a\":1.0},\"sliderValueSelected\":0.0},{\"itemKey\":\"FACC_01_EyesUp\",\"colorIndexSelected\":0,\"colorSelected\":{\"r\":0.0,\"g\":0.0,\"b\":0.0,\"a\":1.0},\"sliderValueSelected\":0.0},{\"itemKey\":\"FACC_01_Lips\",\"colorIndexSelected\":0,\"colorSelected\":{\"r\":0.0,\"g\":0.0,\"b\":0.0,\"a\":1.0},\"sliderValueSelected\":0.0},{\"itemKey\":\"FACC_01_Ears\",\"colorIndexSelected\":0,\"colorSelected\":{\"r\":0.0,\"g\":0.0,\"b\":0.0,\"a\":1.0},\"sliderValueSelected\":0.0},{\"itemKey\":\"FACC_01_EarsElf\",\"colorIndexSelected\":0,\"colorSelected\":{\"r\":0.0,\"g\":0.0,\"b\":0.0,\"a\":1.0},\"sliderValueSelected\":0.0}]}").MyArray
+                faceCharacteristicsSelected = UnityEngine.JsonUtility.FromJson<JsonArrayWrapper>("{\"MyArray\":[{\"itemKey\":\"FACC_01_NoseShape\",\"colorIndexSelected\":0,\"colorSelected\":{\"r\":0.0,\"g\":0.0,\"b\":0.0,\"a\":1.0},\"sliderValueSelected\":0.0},{\"itemKey\":\"FACC_01_FaceShape\",\"colorIndexSelected\":0,\"colorSelected\":{\"r\":0.0,\"g\":0.0,\"b\":0.0,\"a\":1.0},\"sliderValueSelected\":0.0},{\"itemKey\":\"FACC_01_EyesIn\",\"colorIndexSelected\":0,\"colorSelected\":{\"r\":0.0,\"g\":0.0,\"b\":0.0,\"a\":1.0},\"sliderValueSelected\":0.0},{\"itemKey\":\"FACC_01_EyesSmall\",\"colorIndexSelected\":0,\"colorSelected\":{\"r\":0.0,\"g\":0.0,\"b\":0.0,\"a\":1.0},\"sliderValueSelected\":0.0},{\"itemKey\":\"FACC_01_EyesUp\",\"colorIndexSelected\":0,\"colorSelected\":{\"r\":0.0,\"g\":0.0,\"b\":0.0,\"a\":1.0},\"sliderValueSelected\":0.0},{\"itemKey\":\"FACC_01_Lips\",\"colorIndexSelected\":0,\"colorSelected\":{\"r\":0.0,\"g\":0.0,\"b\":0.0,\"a\":1.0},\"sliderValueSelected\":0.0},{\"itemKey\":\"FACC_01_Ears\",\"colorIndexSelected\":0,\"colorSelected\":{\"r\":0.0,\"g\":0.0,\"b\":0.0,\"a\":1.0},\"sliderValueSelected\":0.0},{\"itemKey\":\"FACC_01_EarsElf\",\"colorIndexSelected\":0,\"colorSelected\":{\"r\":0.0,\"g\":0.0,\"b\":0.0,\"a\":1.0},\"sliderValueSelected\":0.0}]}").MyArray
             };
         }
         
@@ -216,7 +216,7 @@ public struct AgentDataStruct : INetworkStruct
         /// class's MyArray field. The field name must match the "MyArray" key in the JSON above.
         /// </summary>
         [Serializable]
-        public class DummyClass
+        public class JsonArrayWrapper
         {
             public System.Collections.Generic.List<SaveItemInfo> MyArray;
         }

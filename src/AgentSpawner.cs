@@ -195,13 +195,13 @@ public class AgentSpawner : MonoSingleton<AgentSpawner>, INetworkRunnerCallbacks
 
 public class FusionTest : NetworkBehaviour
 {
-    [Networked(OnChanged = nameof(asdf))]
+    [Networked(OnChanged = nameof(LogChange))]
     public int sayi { get; set; } = 0;
 
 
     [SerializeField] NetworkObject o;
 
-    [Networked(OnChanged = nameof(asdf))]
+    [Networked(OnChanged = nameof(LogChange))]
     public AgentDataStruct stru { get; set; }
     private NetworkRunner _runner;
 
@@ -214,18 +214,18 @@ public class FusionTest : NetworkBehaviour
     /// <summary>
     /// Shared OnChanged callback for both networked properties. It only logs.
     /// </summary>
-    static void asdf(Changed<FusionTest> ff)
+    static void LogChange(Changed<FusionTest> changed)
     {
-        Debug.Log(ff.Behaviour);
+        Debug.Log(changed.Behaviour);
     }
 
     [ContextMenu("Set Int")]
     void SetInt()
     {
         _runner = FindObjectOfType<NetworkRunner>();
-        NetworkObject[] an = new[] { o };
+        NetworkObject[] objects = new[] { o };
         Debug.Log("Runner " + _runner);
-        _runner.RegisterSceneObjects(an);
+        _runner.RegisterSceneObjects(objects);
         Debug.Log("Authb " + o.HasStateAuthority);
         Debug.Log("Auth " + o.StateAuthority);
         sayi = 3;
@@ -237,9 +237,9 @@ public class FusionTest : NetworkBehaviour
     {
         // stru is a struct property, so it is copied, changed and assigned back for the networked
         // change to be stored.
-        var asd = stru;
-        asd.name = "newStr" + UnityEngine.Random.Range(111, 999);
-        stru = asd;
+        var copy = stru;
+        copy.name = "newStr" + UnityEngine.Random.Range(111, 999);
+        stru = copy;
         Debug.Log("Set string: " + stru.name);
     }
 

@@ -8,8 +8,8 @@ public class CharacterCreationScene : MonoBehaviour
     [SerializeField] GameObject EditorContainer;
     [SerializeField] PlayFabNickName playFabNickName;
     [SerializeField] AppearanceMediator appearanceMediator;
-    string error1 = "Nickname too short";
-    string error2 = "Nickname already taken";
+    string nickNameShortError = "Nickname too short";
+    string nickNameTakenError = "Nickname already taken";
     void Awake()
     {
         // Both outcomes of the PlayFab name save land here; any save failure is shown as a taken
@@ -26,7 +26,7 @@ public class CharacterCreationScene : MonoBehaviour
 
     void SwitchSceneFail()
     {
-        MonoSingleton<StatusText>.Instance.StatusTextSet(error2, StatusType.Error);
+        MonoSingleton<StatusText>.Instance.StatusTextSet(nickNameTakenError, StatusType.Error);
     }
 
     public void SwitchSceneSuccess()
@@ -51,7 +51,7 @@ public class CharacterCreationScene : MonoBehaviour
         }
         else
         {
-            MonoSingleton<StatusText>.Instance.StatusTextSet(error1, StatusType.Error);
+            MonoSingleton<StatusText>.Instance.StatusTextSet(nickNameShortError, StatusType.Error);
         }
     }
 

@@ -210,7 +210,7 @@ public class AvatarTests : GameTest
         var part = Add<ClothPart>(Go("LEGS_03_Shorts"));
         Call(part, "Reset");
         Assert.Equal("LEGS_03_Shorts", part.itemData.itemKey);
-        typeof(AppearanceDatabaseSC).GetField("dummy_instance", All).SetValue(null, null);
+        typeof(AppearanceDatabaseSC).GetField("instance", All).SetValue(null, null);
         Assert.Null(AppearanceDatabaseSC.Instance);
         var database = ScriptableObject.CreateInstance<AppearanceDatabaseSC>();
         UnityHost.RegisterResource("AppearanceDatabase", database);

@@ -12,16 +12,16 @@ namespace DorveBex.Kekos.CharacterEditorScene.Customization {
         public SkinDatabase skinDatabase;
         public PartDatabase eyebrowsDatabase;
 
-        private static AppearanceDatabaseSC dummy_instance;
+        private static AppearanceDatabaseSC instance;
         public static AppearanceDatabaseSC Instance {
             get {
                 // The loaded asset is cached; Resources.Load runs again only if nothing has been
                 // cached yet.
-                if (dummy_instance) {
-                    return dummy_instance;
+                if (instance) {
+                    return instance;
                 }
-                dummy_instance = Resources.Load<AppearanceDatabaseSC>("AppearanceDatabase");
-                return dummy_instance;
+                instance = Resources.Load<AppearanceDatabaseSC>("AppearanceDatabase");
+                return instance;
             }
         }
     }
