@@ -21,7 +21,7 @@ public class AgentSpawner : MonoSingleton<AgentSpawner>, INetworkRunnerCallbacks
             // own component first.
             if (_runner == null)
                 _runner = FindObjectOfType<NetworkRunner>();
-            return AgentSpawner._runner;
+            return _runner;
         }
     }
     SpawnPoint spawnPoint;

@@ -37,7 +37,7 @@ public class CamDynamicController : MonoBehaviour
             {
                 // Array order must match CameraMode values; only the camera at index (int)mode
                 // stays enabled.
-                cameraModes[i].enabled = i == (int)mode ? true : false;
+                cameraModes[i].enabled = i == (int)mode;
             }
         }
     }
@@ -72,9 +72,9 @@ public class CamDynamicController : MonoBehaviour
 
         for (int i = 0; i < cameraModes.Length; i++)
         {
-            cameraModes[i].enabled = state ? false : true;
+            cameraModes[i].enabled = !state;
         }
 
-        flyCamera.enabled = state ? true : false;
+        flyCamera.enabled = state;
     }
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Shows the loading screen, then loads build index 3.
+/// Shows the loading screen, then loads the character creation scene.
 /// </summary>
 public class JoinMetaLand : MonoBehaviour
 {
@@ -16,6 +16,6 @@ public class JoinMetaLand : MonoBehaviour
 
     void GoToScene()
     {
-        SceneManager.LoadScene(3);
+        SceneManager.LoadScene((int)SceneIndex.System_CharacterCreation);
     }
 }

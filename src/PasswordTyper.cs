@@ -9,7 +9,7 @@ public class PasswordTyper : MonoBehaviour
     void Awake()
     {
         hideShowToggle = GetComponent<Button>();
-        hideShowToggle.onClick.AddListener((HideOrShowPassword));
+        hideShowToggle.onClick.AddListener(HideOrShowPassword);
     }
     /// <summary>
     /// Field must start as Password, or the first press shows no change.

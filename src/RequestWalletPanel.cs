@@ -3,7 +3,8 @@ using TMPro;
 using UnityEngine;
 
 /// <summary>
-/// Asks for a wallet ID only at quest index 8 while none is stored.
+/// Asks for a wallet ID only once the last mission is done (quest index MAX_QUEST) while none is
+/// stored.
 /// </summary>
 public class RequestWalletPanel : MonoBehaviour
 {
@@ -12,13 +13,13 @@ public class RequestWalletPanel : MonoBehaviour
     private void Start()
     {
         Visible();
-        // Re-checks visibility when the quest reaches 8.
+        // Re-checks visibility when the quest reaches MAX_QUEST.
         GameEvents.onQuestIndexUpdated += OnQuestIndexUpdated;
     }
 
     private void OnQuestIndexUpdated(int index)
     {
-        if (index == 8) Visible();
+        if (index == MissionManager.MAX_QUEST) Visible();
     }
 
     private void OnDestroy()
@@ -28,7 +29,7 @@ public class RequestWalletPanel : MonoBehaviour
 
     private void Visible()
     {
-        var isActive = WalletManager.WalletID == "" && MissionManager.currentQuestIndex == 8;
+        var isActive = WalletManager.WalletID == "" && MissionManager.currentQuestIndex == MissionManager.MAX_QUEST;
         this.transform.GetChild(0).gameObject.SetActive(isActive);
     }
 

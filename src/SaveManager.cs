@@ -36,7 +36,7 @@ public class SaveManager : MonoSingleton<SaveManager>
 
     private static void SetUserData(string AgentData)
     {
-        PlayFab.ClientModels.UpdateUserDataRequest request = new PlayFab.ClientModels.UpdateUserDataRequest()
+        UpdateUserDataRequest request = new UpdateUserDataRequest()
         {
             Data = new Dictionary<string, string>()
             {

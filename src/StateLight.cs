@@ -30,6 +30,6 @@ public class StateLight : MonoBehaviour
 
     Color GetRandomColor()
     {
-        return new Color(UnityEngine.Random.value, UnityEngine.Random.value, UnityEngine.Random.value);
+        return new Color(Random.value, Random.value, Random.value);
     }
 }

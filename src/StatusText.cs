@@ -19,10 +19,10 @@ public class StatusText : MonoSingleton<StatusText>
         nickNameStatus.SetActive(true);
         nickNameStatusText.text = text;
 
-        Delayer.Delay(2f, new Action(() =>
+        Delayer.Delay(2f, () =>
         {
             nickNameStatus.SetActive(false);
             nickNameStatusText.text = "";
-        }));
+        });
     }
 }

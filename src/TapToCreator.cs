@@ -28,6 +28,6 @@ public class TapToCreator : MonoBehaviour
     public void OnClick()
     {
         loadingScreen.SetActive(true);
-        SceneManager.LoadScene(3);
+        SceneManager.LoadScene((int)SceneIndex.System_CharacterCreation);
     }
 }

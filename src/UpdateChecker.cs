@@ -41,7 +41,7 @@ public class UpdateChecker : MonoBehaviour
         yield return req.SendWebRequest();
 
         // Trimmed because files often end with a newline.
-        var text = req.downloadHandler.text.ToString().Trim();
+        var text = req.downloadHandler.text.Trim();
 
         var regex = new Regex(@"^\d+\.\d+\.\d+$", RegexOptions.Compiled);
         // Accepts only a strict x.y.z version, e.g. "1.2.3"; anything else counts as up to date.

@@ -29,7 +29,6 @@ public class VoiceHighlighter : NetworkBehaviour
 
     private void Awake()
     {
-        var runner = FindObjectOfType<NetworkRunner>();
     }
 
     private void Start()
@@ -41,7 +40,7 @@ public class VoiceHighlighter : NetworkBehaviour
     {
         if (Object == null) return;
 
-        if (Object != null && !Object.HasStateAuthority)
+        if (!Object.HasStateAuthority)
         {
             return;
         }

@@ -19,7 +19,7 @@ public class WalletManager : MonoBehaviour
         // Stored locally first, so it persists even if the PlayFab update fails.
         WalletID = walletId;
 
-        PlayFab.ClientModels.UpdateUserDataRequest request = new PlayFab.ClientModels.UpdateUserDataRequest
+        UpdateUserDataRequest request = new UpdateUserDataRequest
         {
             Data = new Dictionary<string, string>
             {
@@ -27,7 +27,7 @@ public class WalletManager : MonoBehaviour
             }
         };
 
-        PlayFabClientAPI.UpdateUserData(request, (PlayFab.ClientModels.UpdateUserDataResult result) =>
+        PlayFabClientAPI.UpdateUserData(request, (UpdateUserDataResult result) =>
         {
             Debug.Log("Successfully updated user data");
         },
