@@ -10,12 +10,12 @@ public class StateLight : MonoBehaviour
     [SerializeField]
     private MeshRenderer meshRenderer;
 
-    Material materials;
+    Material material;
     private void Awake()
     {
         // Accessing .material creates a per-renderer instance, so other users of the material stay
         // unaffected.
-        materials = meshRenderer.material;
+        material = meshRenderer.material;
     }
 
     IEnumerator Start()
@@ -23,7 +23,7 @@ public class StateLight : MonoBehaviour
         while(true)
         {
             // Multiplied by 2 to push the emission into HDR brightness.
-            materials.SetColor("_EmissionColor", GetRandomColor() * 2);
+            material.SetColor("_EmissionColor", GetRandomColor() * 2);
             yield return new WaitForSeconds(Random.Range(.4f, 1.2f));
         }
     }
